@@ -181,8 +181,8 @@ public class Host
     void Show(object target)
     {
         GameObject g = target as GameObject ?? ((Component)target).gameObject;
-        Console.WriteLine(g.name + ": active " + g.activeInHierarchy + " (self " + g.activeSelf + "), position " + g.transform.position);
-        foreach (Component c in g.GetComponents<Component>().Where(c => !(c is Transform)))
+        Console.WriteLine(g.name + ": active " + g.activeInHierarchy + " (self " + g.activeSelf + ")");
+        foreach (Component c in g.GetComponents<Component>())
         {
             Console.WriteLine("  " + c.GetType().Name);
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))

@@ -123,6 +123,7 @@ public class LT_GameManager : MonoBehaviour,IUnityAdsListener
         // calls through ShowYomobVideo.
         testMode = false;
         RefreshAllMap();
+        SelectorGetInit();
         // Car 0 is loaded on start, so the selector and the restart point always have a car to
         // work with once the load completes.
         LoadCarFromAsset(0);
@@ -235,8 +236,7 @@ public class LT_GameManager : MonoBehaviour,IUnityAdsListener
             CarOperatorUI.GetCarController(LoadedCar);
         }
 
-        // Invoke throws if nothing has subscribed to OnLoadedCarChange.
-        OnLoadedCarChange.Invoke();   
+        OnLoadedCarChange?.Invoke();   
     }
 
     /// <summary>
@@ -264,19 +264,10 @@ public class LT_GameManager : MonoBehaviour,IUnityAdsListener
 
         ReleaseMapUnits();
 
-        // The load is asynchronous, so MapUnits is still empty when the check below runs, straight
-        // after the release.
+        // The load is asynchronous: the first map is chosen in LoadMapUnit, once entries exist.
         Addressables.LoadAssetsAsync<GameObject>(
     new List<object>() { "MapPrefab", "default" },
     null, Addressables.MergeMode.UseFirst).Completed += LoadMapInfo;
-
-
-        if(MapUnits.Count>0)
-        {
-            var map = MapUnits[0].GetComponent<LT_MapInfoUnit>().ShowingMap;
-            ChooseMap = map;
-            GlobalInfo.ShowMap(map);
-        }
 
     }
 
@@ -301,6 +292,13 @@ public class LT_GameManager : MonoBehaviour,IUnityAdsListener
 
         loadProcess.Result.GetComponent<LT_MapInfoUnit>().ShowMap(map);
         MapUnits.Add(loadProcess.Result);
+
+        if(MapUnits.Count>0)
+        {
+            var firstMap = MapUnits[0].GetComponent<LT_MapInfoUnit>().ShowingMap;
+            ChooseMap = firstMap;
+            GlobalInfo.ShowMap(firstMap);
+        }
     }
 
     [Button]

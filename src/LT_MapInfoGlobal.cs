@@ -17,13 +17,12 @@ public class LT_MapInfoGlobal : MonoBehaviour
     private void Update()
     {
 
-        // While any map is chosen, the manager's choice is overwritten every frame with the map
-        // shown here, so this panel decides the selection.
+        // While any map is chosen, the panel follows the manager's choice.
         if (LT_GameManager.Instance.ChooseMap)
         {
             if (LT_GameManager.Instance.ChooseMap!= ShowingMap)
             {
-                LT_GameManager.Instance.ChooseMap = ShowingMap;
+                ShowingMap = LT_GameManager.Instance.ChooseMap;
             }
         }
 
@@ -32,9 +31,8 @@ public class LT_MapInfoGlobal : MonoBehaviour
             MapSprite.sprite = ShowingMap.MapImage;
             MapName.text = ShowingMap.MapName;
             MapInfo.text = ShowingMap.MapInfor;
-            // Assigning null to a Text gives an empty string when read back, so this fallback may
-            // never show; an empty MapInfor shows as blank.
-            if (MapInfo.text==null)
+            // Assigning null to a Text gives an empty string when read back.
+            if (MapInfo.text=="")
             {
                 MapInfo.text = "普通地图";
             }

@@ -285,7 +285,7 @@ public class ODS_CustomInput_UI : MonoBehaviour
                         else
                         {
                             //根据当前所处的位置 以及最低值 和最高值来限制当前刹车值   相减本身为负值 于是在判断加号左侧刹车 右侧起步
-                            RightSpeed = Min_Speed + (Max_Speed)*(ClutchThreshold - Clutch.value)/ ClutchThreshold;
+                            RightSpeed = Min_Speed + (Max_Speed - Min_Speed)*(ClutchThreshold - Clutch.value)/ ClutchThreshold;
                             // Negative when the car is slower than the target speed.
                             MOVEMENT = carController.carCondition.R_Speed - RightSpeed;
                             if (carController.carCondition.R_Speed < RightSpeed)
@@ -504,9 +504,6 @@ public class ODS_CustomInput_UI : MonoBehaviour
     {
         if (carController)
         {
-            // Gear_Down is called once before the neutral check, so a normal downshift steps the
-            // car down twice while CurrentMyGear moves once.
-            carController.Gear_Down();
             if (NGear)
             {
                 carController.NGear_Close();

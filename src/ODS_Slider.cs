@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// slider is hidden and never assigned here, so it has to be set before JumpValueTo is called.
+/// slider is hidden and taken from the Slider beside it when the component wakes.
 /// </summary>
 [RequireComponent(typeof(Slider))]
 public class ODS_Slider : MonoBehaviour
@@ -15,6 +15,11 @@ public class ODS_Slider : MonoBehaviour
     public float TurnBackValue;
     //=================================================//跳转
     public List<float> JumpValues;
+
+    private void Awake()
+    {
+        slider = GetComponent<Slider>();
+    }
 
     /// <summary>
     /// 切换到by some

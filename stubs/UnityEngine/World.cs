@@ -238,7 +238,7 @@ namespace UnityEngine
 
         internal static bool IsSerializableClass(Type t)
         {
-            return t.IsClass && t != typeof(string) && (t.Attributes & TypeAttributes.Serializable) != 0
+            return t.IsClass && t != typeof(string) && t.IsDefined(typeof(SerializableAttribute), false)
                 && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType;
         }
 
