@@ -480,7 +480,7 @@ public class LT_GameManager : MonoBehaviour,IUnityAdsListener
 
     public void Unlock_Success()
     {
-        // Unlocks ChooseMap, which LT_MapInfoGlobal keeps in step with the map on display.
+        // Unlocks ChooseMap, the map that LT_MapInfoGlobal shows.
         ChooseMap.Useable = true;
         ReturnInfo.SetActive(true);
         ReturnText.text = T_Success;
