@@ -202,16 +202,20 @@ public class Host
         {
             return o ? o.name : "null";
         }
-        if (value is string || value == null || value is Delegate)
+        if (value == null)
         {
-            return value == null ? "null" : value is string ? "\"" + value + "\"" : value.ToString();
+            return "null";
+        }
+        if (value is string)
+        {
+            return "\"" + value + "\"";
         }
         if (value is IList list)
         {
             return "[" + string.Join(", ", list.Cast<object>().Select(Describe)) + "]";
         }
         Type t = value.GetType();
-        if (t.IsClass)
+        if (t.IsClass && !(value is Delegate))
         {
             return "{ " + string.Join(", ", t.GetFields().Select(f => f.Name + ": " + Describe(f.GetValue(value)))) + " }";
         }

@@ -101,14 +101,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T found && !c.destroyed)
-                {
-                    return found;
-                }
-            }
-            return default(T);
+            return GetComponents<T>().FirstOrDefault();
         }
 
         public T[] GetComponents<T>()
