@@ -404,7 +404,7 @@ public class LT_TariningCar : MonoBehaviour
         if (CamGroups[CamIndex].CamRotateCenter_X)
         {
             // Vector3.left makes positive vertical drag pitch upward.
-            CamGroups[CamIndex].CamRotateCenter_X.Rotate(Vector3.left * (Y * CamGroups[CamIndex].Sensitivity_Y), Space.World);
+            CamGroups[CamIndex].CamRotateCenter_X.Rotate(Vector3.left * (Y * CamGroups[CamIndex].Sensitivity_Y), Space.Self);
             CamGroups[CamIndex].CamRotateCenter_X.localEulerAngles = new Vector3(LimitRotate(CamGroups[CamIndex].CamRotateCenter_X.localEulerAngles.x, CamGroups[CamIndex].MinAndMaxRT_Y), 0,0);
 
         }

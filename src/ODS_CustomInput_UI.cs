@@ -258,6 +258,11 @@ public class ODS_CustomInput_UI : MonoBehaviour
     {
         if (carController)
         {
+            #region 刹车部分
+            // The raw Break slider first; training mode's assist below may replace it.
+            carController.CustomInput.Break = Break.value;
+            #endregion
+
             #region 挡位部分
             NGear = carController.carController.NGear;
             if (NGear)
@@ -324,12 +329,6 @@ public class ODS_CustomInput_UI : MonoBehaviour
             #endregion
 
 
-            #region 刹车部分
-            // Overwrites every brake value written above, so the final brake is always the raw
-            // Break slider.
-            carController.CustomInput.Break = Break.value;
-            #endregion
-
             #region 舵机方向判定 
             if (Mathf.Abs(carController.CustomInput.Steer) < 0.1f)
             {
@@ -345,12 +344,11 @@ public class ODS_CustomInput_UI : MonoBehaviour
 
     void ODS_SimpleController()
     {
-        // V accumulates the axis every frame while a key is held, and has no bound, so gas grows
-        // with hold time; the buttons set it to -1, 0 or 1 instead.
-        V += Input.GetAxis("Vertical");
-        carController.CustomInput.Gas = V * GasMulity;
-        // Brake only applies when V is negative, clamped to 0 to 1.
-        carController.CustomInput.Break = Mathf.Clamp01(-V);
+        // The buttons set V to -1, 0 or 1; the Vertical axis adds to it for this frame only.
+        float VV = Mathf.Clamp(V + Input.GetAxis("Vertical"), -1, 1);
+        carController.CustomInput.Gas = VV * GasMulity;
+        // Brake only applies when VV is negative, clamped to 0 to 1.
+        carController.CustomInput.Break = Mathf.Clamp01(-VV);
     }
 
     void ODS_SteerInput()
@@ -365,12 +363,12 @@ public class ODS_CustomInput_UI : MonoBehaviour
                 GYMaxAngle = GYMaxAngle_min + (GYMaxAngle_max - GYMaxAngle_min) * GY_Slider.value;
                 GYMaxAngle_Text.text = "陀螺仪最大角度" + GYMaxAngle;
             }
-            // Tilting past GYMaxAngle from zero gives full lock of plus or minus 1; the sign is
-            // flipped so the steer direction matches the tilt.
-            SteerValue += -Mathf.Clamp((GyAngles.z - GYZeroAngle) / GYMaxAngle, -1, 1);
+            // Tilting past GYMaxAngle from zero, either way across 0/360, gives full lock of plus or
+            // minus 1; the sign is flipped so the steer direction matches the tilt.
+            SteerValue += -Mathf.Clamp(Mathf.DeltaAngle(GYZeroAngle, GyAngles.z) / GYMaxAngle, -1, 1);
             if (GYtext)
             {
-                GYtext.text = (GyAngles.z - GYZeroAngle).ToString();
+                GYtext.text = Mathf.DeltaAngle(GYZeroAngle, GyAngles.z).ToString();
             }
         }
 
@@ -507,7 +505,7 @@ public class ODS_CustomInput_UI : MonoBehaviour
             if (NGear)
             {
                 carController.NGear_Close();
-                CurrentMyGear = MyGear.G1;
+                CurrentMyGear = MyGear.R;
                 carController.Gear_Down();
                 // Leaving neutral downwards sets the car to reverse direction.
                 carController.carController.direction = -1;

@@ -149,7 +149,9 @@ public class JobTests
         float z = car.transform.position.z;
         Run(host, "frames 20", "ODS_CustomInput_UI GoBackUP", "axis Vertical 1", "frames 2");
         Assert.True(car.transform.position.z < z);
-        Assert.True(host.Scene.Controls.V > 1);
+        Assert.Equal(0.3f, car.CustomInput.Gas, 3);
+        Run(host, "axis Vertical 0");
+        Assert.Equal(0f, car.CustomInput.Gas);
     }
 
     [Fact]
@@ -169,6 +171,9 @@ public class JobTests
         Assert.Equal(1, ui.Clutch.value);
         Assert.Equal("空挡", ui.CurrentGearText.text);
         Assert.True(car.NGear);
+        Run(host, "key LeftControl");
+        Assert.Equal("R", ui.CurrentGearText.text);
+        Assert.Equal(-1, car.direction);
     }
 
     [Fact]
@@ -185,6 +190,8 @@ public class JobTests
         Assert.Equal(0f, ui.CustomInput.Steer);
         Run(host, "stick SteerAxis 0", "tilt 20", "ODS_CustomInput_UI SwitchGY", "slide GY_Slider 1", "tilt 0");
         Assert.Equal(0.5f, ui.CustomInput.Steer, 3);
+        Run(host, "tilt 358");
+        Assert.Equal(0.55f, ui.CustomInput.Steer, 3);
     }
 
     [Fact]
@@ -215,6 +222,8 @@ public class JobTests
         Run(host, "ODS_CustomInput_UI SwitchCarCam", "stick ScreenX 30", "frames 1");
         Assert.Equal(0, car.CamIndex);
         Assert.Equal(60f, car.CamGroups[0].CamRotateCenter_Y.localEulerAngles.y, 2);
+        Run(host, "stick ScreenX 0", "stick ScreenY 5", "stick ScreenY 0");
+        Assert.Equal(355f, car.CamGroups[0].CamRotateCenter_X.localEulerAngles.x, 2);
         Run(host, "ODS_CustomInput_UI SwitchCam_Left", "ODS_CustomInput_UI SwitchMirror_Right", "ODS_CustomInput_UI SwitchCam_Top");
         Assert.False(car.LeftViewMirror.enabled || car.RightMirror.enabled || car.TopView.enabled);
         Assert.True(car.LeftMirror.enabled && car.RightViewMirror.enabled);

@@ -68,6 +68,7 @@ public class RuleTests
             "slide Clutch 0.8", "key LeftControl");
         Assert.Equal(MyGear.N, ui.CurrentMyGear);
         Assert.Equal(0f, ui.RightSpeed);
+        Assert.Equal(0.05f, ui.CustomInput.Break, 3);
         JobTests.Run(host, "slide Clutch 0");
         Assert.Equal(7f, ui.RightSpeed);
         Assert.InRange(ui.CustomInput.Gas, 0.06f, 0.0701f);
