@@ -490,7 +490,7 @@ public class ODS_CustomInput_UI : MonoBehaviour
             {
                 if (CurrentMyGear < MyGear.G5)
                 {
-                    CurrentMyGear = (MyGear)((int)CurrentMyGear + 1);
+                    CurrentMyGear = CurrentMyGear + 1;
                     carController.Gear_UP();
                 }
             }
@@ -514,7 +514,7 @@ public class ODS_CustomInput_UI : MonoBehaviour
             {
                 if (CurrentMyGear > MyGear.R)
                 {
-                    CurrentMyGear = (MyGear)((int)CurrentMyGear - 1);
+                    CurrentMyGear = CurrentMyGear - 1;
                     carController.Gear_Down();
                 }
             }
