@@ -146,7 +146,7 @@ public class LT_TariningCar : MonoBehaviour
         RotateCam();
 
         // Only draws in the Scene view; velocity is scaled 100 times so the ray is easy to see.
-        Debug.DrawRay(this.transform.position,GetComponent<Rigidbody>().velocity*100,Color.yellow);
+        Debug.DrawRay(this.transform.position,Rig.velocity*100,Color.yellow);
     }
 
     private void LateUpdate()

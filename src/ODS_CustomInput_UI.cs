@@ -471,7 +471,7 @@ public class ODS_CustomInput_UI : MonoBehaviour
     {
         if (carController)
         {
-            carController.GetComponent<LT_TariningCar>().SwitchCarCam();
+            carController.SwitchCarCam();
         }
     }
     [Button]
