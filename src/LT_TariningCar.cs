@@ -455,12 +455,12 @@ public class LT_TariningCar : MonoBehaviour
                     {
                         // Pivots are zeroed so every camera switch starts from a straight-ahead
                         // view.
-                        CamGroups[i].CamRotateCenter_Y.localEulerAngles = new Vector3(0,0, 0);
+                        CamGroups[i].CamRotateCenter_Y.localEulerAngles = Vector3.zero;
                     }
 
                     if (CamGroups[i].CamRotateCenter_X)
                     {
-                        CamGroups[i].CamRotateCenter_X.localEulerAngles = new Vector3(0, 0, 0);
+                        CamGroups[i].CamRotateCenter_X.localEulerAngles = Vector3.zero;
                     }
                 }
             }
