@@ -227,12 +227,12 @@ public class ODS_CustomInput_UI : MonoBehaviour
 
     public void GetKeyBoradInput()
     {
-        float VV = Input.GetAxis("Vertical");
-        if (Mathf.Abs(VV) > 0.1)
+        float VerticalAxis = Input.GetAxis("Vertical");
+        if (Mathf.Abs(VerticalAxis) > 0.1)
         {
             // Up arrow (positive axis) lowers the clutch slider by KeyClutch per frame, e.g. 0.03
             // per frame at full key press.
-            Clutch.value -= KeyClutch * VV;
+            Clutch.value -= KeyClutch * VerticalAxis;
         }
         if(Input.GetKeyDown(KeyCode.Space))
         {
@@ -278,7 +278,7 @@ public class ODS_CustomInput_UI : MonoBehaviour
                     if (TraingMode)           //如果测试模式 为真 解决无法放入入挡 和無法進入倒车的状态 容易失控所以这里要理查脱离两个控制器状态的集合
                     {
 
-                        float MOVEMENT = 0;
+                        float SpeedDifference = 0;
             
                         //判断是否超过临界值
                         if (Clutch.value > ClutchThreshold)
@@ -292,17 +292,17 @@ public class ODS_CustomInput_UI : MonoBehaviour
                             //根据当前所处的位置 以及最低值 和最高值来限制当前刹车值   相减本身为负值 于是在判断加号左侧刹车 右侧起步
                             RightSpeed = Min_Speed + (Max_Speed - Min_Speed)*(ClutchThreshold - Clutch.value)/ ClutchThreshold;
                             // Negative when the car is slower than the target speed.
-                            MOVEMENT = carController.carCondition.R_Speed - RightSpeed;
+                            SpeedDifference = carController.carCondition.R_Speed - RightSpeed;
                             if (carController.carCondition.R_Speed < RightSpeed)
                             {
 
                                 // Adds gas in proportion to the shortfall, e.g. 3 below target *
                                 // 0.01 = +0.03.
-                                carController.CustomInput.Gas = Gas.value + (-MOVEMENT * ClutchToGas_Multy);   //为正时 给油门
+                                carController.CustomInput.Gas = Gas.value + (-SpeedDifference * ClutchToGas_Multy);   //为正时 给油门
                             }
                             else
                             {
-                                carController.CustomInput.Break = Break.value + (MOVEMENT * ClutchToBreak_Multy); //为负的时候下降
+                                carController.CustomInput.Break = Break.value + (SpeedDifference * ClutchToBreak_Multy); //为负的时候下降
                             }
                         }
                     }
@@ -345,10 +345,10 @@ public class ODS_CustomInput_UI : MonoBehaviour
     void ODS_SimpleController()
     {
         // The buttons set V to -1, 0 or 1; the Vertical axis adds to it for this frame only.
-        float VV = Mathf.Clamp(V + Input.GetAxis("Vertical"), -1, 1);
-        carController.CustomInput.Gas = VV * GasMulity;
-        // Brake only applies when VV is negative, clamped to 0 to 1.
-        carController.CustomInput.Break = Mathf.Clamp01(-VV);
+        float VerticalInput = Mathf.Clamp(V + Input.GetAxis("Vertical"), -1, 1);
+        carController.CustomInput.Gas = VerticalInput * GasMulity;
+        // Brake only applies when VerticalInput is negative, clamped to 0 to 1.
+        carController.CustomInput.Break = Mathf.Clamp01(-VerticalInput);
     }
 
     void ODS_SteerInput()
